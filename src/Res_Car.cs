@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so only its presence on a GameObject can matter.
+/// </summary>
+public class Res_Car : MonoBehaviour
+{
+
+}
