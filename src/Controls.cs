@@ -34,7 +34,7 @@ public class Controls : MonoBehaviour {
 		if (levelCount == 5)
 		{
 			PlayerPrefs.SetInt("countSelectLevel", 0);
-			EVLATO.GBNHZshow.Instance.Show("selectlevel");
+			GBNHZ.GBNHZshow.Instance.Show("selectlevel");
 		}
 
 		CharacterBalance character = LanridorShopBalance.Instance.characters[LANRIDORVariables.Instance.GetInt("%CURRENT_CHARACTER%")];

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EVLATO;
 public class Finish : MonoBehaviour {
 
 	/// <summary>

@@ -5,7 +5,7 @@ public class Health : MonoBehaviour
     public float health;
     public float maxHealth;
 
-    public void ChangeHealth(float amount)
+    public virtual void ChangeHealth(float amount)
     {
         health += amount;
         if (health > maxHealth) health = maxHealth;

@@ -23,7 +23,7 @@ public class HealthPlayer : Health
         maxHealth = LanridorShopBalance.Instance.GetSkillValue("SKILL_STRUCTURE", characterBalance.skills[0].currentLevel);
         health = maxHealth;
         // SKILL_REPAIR is treated as a percent: 150 gives 1.5 times the base rate.
-        regenerationRate *= LanridorShopBalance.Instance.GetSkillValue("SKILL_REPAIR", characterBalance.skills[1].currentLevel) / 100;
+        regenerationRate *= LanridorShopBalance.Instance.GetSkillValue("SKILL_REPAIR", characterBalance.skills[1].currentLevel) / 100f;
 
         // Example: maxHealth 200 with 4 bars gives caps 50, 100, 150, 200.
         maxPossibleBar = barsAmount - 1;
@@ -37,10 +37,10 @@ public class HealthPlayer : Health
     }
 
     /// <summary>
-    /// `new` hides the base method, so the shake happens only through a HealthPlayer-typed
-    /// reference.
+    /// Overrides the base method, so every hit, also through a Health reference, shakes the
+    /// camera.
     /// </summary>
-    public new void ChangeHealth(float amount)
+    public override void ChangeHealth(float amount)
     {
         base.ChangeHealth(amount);
         if (amount < 0)

@@ -25,6 +25,7 @@ public class MissionController : MonoBehaviour {
 
     // Use this for initialization
     void Awake () {
+        PlayerPrefs.SetInt("levelMax", missions.Length);
         // Stored level is 1-based; a missing key gives 0, and index -1 throws.
         levelCurrent = PlayerPrefs.GetInt("levelCurrent") - 1;
         mission = missions[levelCurrent];

@@ -25,7 +25,7 @@ public class RadarTrigger : MonoBehaviour
         float sonarMultipler = 1;
         // Skill slot 7 is treated as a percent: 120 scales both the radius and the gradient to 1.2
         // times.
-        sonarMultipler *= LanridorShopBalance.Instance.GetSkillValue("SKILL_SONARRANGE", characterBalance.skills[7].currentLevel) / 100;
+        sonarMultipler *= LanridorShopBalance.Instance.GetSkillValue("SKILL_SONARRANGE", characterBalance.skills[7].currentLevel) / 100f;
 
         defaultRadius *= sonarMultipler;
         guiGradient.localScale *= sonarMultipler;

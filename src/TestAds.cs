@@ -40,11 +40,13 @@ public class TestAds : MonoBehaviour
         // Registered on enable and removed on disable, so a disabled screen gets no load
         // callbacks.
         GBNHZinit.AddOnLoadListener(OnAdsLoad);
+        GBNHZ.GBNCloud.GBNCloud.AddOnLoadListener(OnLoad);
     }
 
     void OnDisable()
     {
         GBNHZinit.RemoveOnLoadListener(OnAdsLoad);
+        GBNHZ.GBNCloud.GBNCloud.RemoveOnLoadListener(OnLoad);
     }
 
     private void OnAdsLoad(bool ok)

@@ -243,4 +243,93 @@ namespace BraroLia.LanridorShop
 			}
 		}
 	}
+
+	/// <summary>
+	/// Persistent shop balance, built on wake from Resources/balance.json. Every section is an
+	/// object keyed by name. Skills and skins are read first, since each character takes one entry
+	/// per skill and skin, then characters, then items. The first instance survives scene loads,
+	/// and later copies destroy themselves.
+	/// </summary>
+	public class LanridorShopBalance : MonoBehaviour
+	{
+		public static LanridorShopBalance Instance{ get; private set;}
+
+		public List<ItemBalance> items = new List<ItemBalance> ();
+		public List<SkillBalance> skills = new List<SkillBalance> ();
+		public List<SkinBalance> skins = new List<SkinBalance> ();
+		public List<CharacterBalance> characters = new List<CharacterBalance> ();
+
+		void Awake ()
+		{
+			if (Instance == null) {
+				Instance = this;
+				DontDestroyOnLoad (gameObject);
+				JSONObject balance = new JSONObject (Resources.Load<TextAsset> ("balance").text);
+
+				JSONObject section = balance.GetField ("skills");
+				foreach (string name in section.keys) {
+					skills.Add (new SkillBalance (name, ToDictionary (section.GetField (name))));
+				}
+
+				section = balance.GetField ("skins");
+				foreach (string name in section.keys) {
+					Dictionary<string, int> data = ToDictionary (section.GetField (name));
+					ItemSkinSerialized skin = new ItemSkinSerialized ();
+					skin.name = name;
+					skin.isBuying = data ["isBuying"];
+					skin.cost = data ["cost"];
+					skins.Add (new SkinBalance (skin));
+				}
+
+				section = balance.GetField ("characters");
+				foreach (string name in section.keys) {
+					characters.Add (new CharacterBalance (name, ToDictionary (section.GetField (name))));
+				}
+
+				section = balance.GetField ("items");
+				foreach (string name in section.keys) {
+					Dictionary<string, int> data = ToDictionary (section.GetField (name));
+					ItemBalanceSerialized item = new ItemBalanceSerialized ();
+					item.name = name;
+					item.onStart = data ["onStart"] != 0;
+					item.cost = data ["cost"];
+					item.melee = data ["melee"];
+					item.distance = data ["distance"];
+					items.Add (new ItemBalance (item));
+				}
+			} else {
+				Destroy (gameObject);
+			}
+		}
+
+		/// <summary>
+		/// A number keeps its key. An array becomes one entry per element, its index appended to the
+		/// key, so "values": [110, 120] gives "values0" and "values1", which SkillBalance takes in
+		/// order by their "value" prefix.
+		/// </summary>
+		private static Dictionary<string, int> ToDictionary (JSONObject data)
+		{
+			Dictionary<string, int> result = new Dictionary<string, int> ();
+			foreach (string key in data.keys) {
+				JSONObject field = data.GetField (key);
+				if (field.type == JSONObject.Type.ARRAY) {
+					for (int i = 0; i < field.Count; i++) {
+						result.Add (key + i, (int)field [i].i);
+					}
+				} else {
+					result.Add (key, (int)field.i);
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Level 0 gives baseValue and level n gives values[n - 1]. An unknown skill name throws.
+		/// </summary>
+		public int GetSkillValue (string skillName, int level)
+		{
+			SkillBalance skill = skills.Find (s => s.name == skillName);
+			return level == 0 ? skill.baseValue : skill.values [level - 1];
+		}
+	}
 }

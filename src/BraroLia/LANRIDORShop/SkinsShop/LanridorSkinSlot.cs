@@ -4,7 +4,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using BraroLia.Debug;
 using BraroLia.Localization;
 using BraroLia.LanridorShop;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using BraroLia.Debug;
 using BraroLia.Localization;
 using BraroLia.LanridorShop;
 

@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Game-scene hub kept from the truck game: the player's vehicles (here the submarine), boosters,
+/// level rewards, the respawn point and the checkpoints.
+/// </summary>
+public class GControler : MonoBehaviour
+{
+	private static GControler _instance;
+
+	public static GControler Instance
+	{
+		get
+		{
+			if (_instance == null)
+			{
+				_instance = FindObjectOfType<GControler>();
+			}
+			return _instance;
+		}
+	}
+
+	public GameObject[] truckChanger;
+	public int idTruck;
+	public int buster;
+	public BraroLia.GameManager gm;
+	// Reward per level, indexed by levelCurrent - 1.
+	public int[] scoresWin;
+	public Transform startPosition;
+	public List<MissionPoint> listMissionPoints;
+	public BarCheckPoints barCheckPoints;
+
+	/// <summary>
+	/// 0 pauses the game's sound, 1 resumes it.
+	/// </summary>
+	public void PauseUnpause(int state)
+	{
+		AudioListener.pause = state == 0;
+	}
+
+	/// <summary>
+	/// A point counts as passed once its finishFx is hidden. The total leaves out one point, as
+	/// MissionPoint.WaitAndFinish does.
+	/// </summary>
+	public void CheckListPoints()
+	{
+		int passed = 0;
+		foreach (MissionPoint point in listMissionPoints)
+		{
+			if (!point.finishFx.activeSelf)
+			{
+				passed++;
+			}
+		}
+		barCheckPoints.SetCheckpointsTxt(passed, listMissionPoints.Count - 1);
+	}
+
+	/// <summary>
+	/// Puts the vehicle in use back at the respawn point, stopped.
+	/// </summary>
+	public void Rescue()
+	{
+		Transform truck = truckChanger[idTruck].transform;
+		truck.position = startPosition.position;
+		truck.rotation = startPosition.rotation;
+		truck.GetComponentInChildren<Rigidbody>().velocity = Vector3.zero;
+	}
+}
