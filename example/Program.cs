@@ -49,17 +49,22 @@ namespace Example
             string line;
             while ((line = Console.ReadLine()) != null)
             {
-                string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                if (w.Length == 0) continue;
-                string did;
-                try { did = Do(w); }
-                catch (FormatException) { did = Usage; }
+                string did = Do(line);
                 if (did != null) Console.WriteLine(did);
                 if (SceneManager.GetActiveScene().name == shown) continue;
                 Console.WriteLine("scene " + (shown = SceneManager.GetActiveScene().name));
                 // The new scene's first frame, where its Start methods run.
                 EngineHost.Step();
             }
+        }
+
+        /// <summary>Plays one command line and says what it did (null when it printed itself or the line is empty).</summary>
+        public static string Do(string line)
+        {
+            string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (w.Length == 0) return null;
+            try { return Do(w); }
+            catch (FormatException) { return Usage; }
         }
 
         static string Do(string[] w)

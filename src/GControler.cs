@@ -40,15 +40,15 @@ public class GControler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A point counts as passed once its finishFx is hidden. The total leaves out one point, as
-	/// MissionPoint.WaitAndFinish does.
+	/// A point counts as passed once its finishFx is hidden. The finish is left out of both counts,
+	/// as MissionPoint.WaitAndFinish leaves it out of the total.
 	/// </summary>
 	public void CheckListPoints()
 	{
 		int passed = 0;
 		foreach (MissionPoint point in listMissionPoints)
 		{
-			if (!point.finishFx.activeSelf)
+			if (!point.isFinish && !point.finishFx.activeSelf)
 			{
 				passed++;
 			}

@@ -86,7 +86,7 @@ namespace BraroLia
 
 		public void Win(int _scores = 0)
 		{			
-			scoresOnCurrentLevel = _scores;
+			scoresOnCurrentLevel += _scores;
 			
 			// Gameplay stays frozen while the win popup is up. ButtonRestart, ButtonNextLevel or
 			// ButtonMainMenu restore it.

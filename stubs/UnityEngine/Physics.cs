@@ -50,6 +50,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity { get; set; }
 		public float mass { get; set; } = 1f;
+		public float drag { get; set; }
 
 		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
 	}
@@ -92,6 +93,17 @@ namespace UnityEngine
 			return list;
 		}
 
+		static readonly HashSet<int> ignored = new HashSet<int>();
+
+		static int Pair(int a, int b) => Math.Min(a, b) * 32 + Math.Max(a, b);
+
+		// The layer collision matrix: colliders on an ignored pair of layers never meet.
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) ignored.Add(Pair(layer1, layer2));
+			else ignored.Remove(Pair(layer1, layer2));
+		}
+
 		static bool Live(Collider c) => !c.destroyed && c.enabled && EngineHost.Running(c.gameObject);
 
 		// Sphere (radius ra >= 0) or box (half extents ha) at pa, against the same at pb.
@@ -113,7 +125,11 @@ namespace UnityEngine
 			foreach (GameObject go in EngineHost.objects.ToArray())
 				if (EngineHost.Running(go))
 					foreach (Component c in go.components)
-						if (c is Rigidbody rb) rb.transform.position += rb.velocity * dt;
+						if (c is Rigidbody rb)
+						{
+							rb.velocity *= Mathf.Clamp01(1f - rb.drag * dt);
+							rb.transform.position += rb.velocity * dt;
+						}
 			List<Collider> cs = Colliders();
 			int n = cs.Count;
 			Rigidbody[] body = new Rigidbody[n];
@@ -132,6 +148,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < n; j++)
 				{
 					if (body[i] == null && body[j] == null || ReferenceEquals(body[i], body[j])) continue;
+					if (ignored.Contains(Pair(cs[i].gameObject.layer, cs[j].gameObject.layer))) continue;
 					if (!Overlap(pos[i], radius[i], half[i], pos[j], radius[j], half[j])) continue;
 					now[(cs[i], cs[j])] = cs[i].isTrigger || cs[j].isTrigger;
 					if (!contacts.ContainsKey((cs[i], cs[j]))) entered.Add((cs[i], cs[j]));
