@@ -18,7 +18,7 @@ namespace Example
     /// </summary>
     public static class GameScene
     {
-        const int Ground = 8, Enemy = 9, Sensor = 10, Player = 11;
+        const int Ground = 8, Enemy = 9, Sensor = 10, Player = 11, Aim = 12;
         static GameObject blast, enemyTorpedo, bomb;
 
         public static void Build()
@@ -26,13 +26,18 @@ namespace Example
             // The lighting settings' skybox, which SkyboxManager and DayNight tint.
             RenderSettings.skybox = new Material { name = "skybox" };
             // The project's layer collision matrix: the enemies' lookout spheres meet only the
-            // player, so torpedoes pass them.
+            // player, so torpedoes pass them; a torpedo's aiming sphere meets only the enemies, so a
+            // volley does not set itself off.
             for (int layer = 0; layer < 32; layer++)
+            {
                 if (layer != Player) Physics.IgnoreLayerCollision(Sensor, layer);
+                if (layer != Enemy) Physics.IgnoreLayerCollision(Aim, layer);
+            }
             GameObject[] blasts = { EngineHost.MakePrefab("Explosion"), EngineHost.MakePrefab("BigExplosion") };
             blast = blasts[1];
             Torpeda torpedo = Torpedo<Torpeda>("Torpedo", 0, blasts);
             GameObject aim = Obj("AutoAim", torpedo.transform);
+            aim.layer = Aim;
             Ball(aim, 8, true);
             aim.AddComponent<TorpedeAutoAim>().torpeda = torpedo;
             enemyTorpedo = Torpedo<Torpeda>("EnemyTorpedo", 20, blasts).gameObject;
