@@ -38,7 +38,6 @@ namespace UnityEngine
 		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public void SetColor(string name, Color value) { colors[name] = value; }
-		public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : new Color(0f, 0f, 0f, 0f);
 		public void SetFloat(string name, float value) { floats[name] = value; }
 		public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0f;
 	}
@@ -52,12 +51,8 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { values[key] = value; }
 		public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static void SetFloat(string key, float value) { values[key] = value; }
-		public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static void SetString(string key, string value) { values[key] = value; }
 		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void DeleteAll() { values.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Resources
@@ -189,7 +184,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
