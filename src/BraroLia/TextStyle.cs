@@ -49,7 +49,7 @@ namespace BraroLia
                 DestroyImmediate(outline);
             }
 
-            shadow = GetComponent<Shadow>();
+            shadow = System.Array.Find(GetComponents<Shadow>(), s => s.GetType() == typeof(Shadow));
 
             if (style.useShadow) {
                 if (shadow == null)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -209,6 +210,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = tr; t != null; t = t.parentTr)
@@ -262,6 +265,7 @@ namespace UnityEngine
 		public bool CompareTag(string tag) => gameObject.tag == tag;
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);

@@ -129,9 +129,15 @@ namespace Game.Tests
 			Open();
 			Text title = Get<Text>("Title"), play = Get<Text>("PlayLabel");
 			Assert.Equal(48, title.fontSize);
-			Assert.Equal(Color.grey, title.GetComponent<Outline>().effectColor);
+			Outline outline = Assert.Single(title.GetComponents<Outline>());
+			Assert.Equal(Color.grey, outline.effectColor);
+			Assert.Equal(new Vector2(2, -2), outline.effectDistance);
+			Shadow shadow = Assert.Single(title.GetComponents<Shadow>(), s => !(s is Outline));
+			Assert.Equal(Color.grey, shadow.effectColor);
+			Assert.Equal(new Vector2(3, -3), shadow.effectDistance);
 			Assert.Equal(36, play.fontSize);
 			Assert.Equal(Color.yellow, play.color);
+			Assert.IsType<Outline>(Assert.Single(play.GetComponents<Shadow>()));
 			Play("click Play");
 			Text money = Get<Text>("Money");
 			Assert.Equal(28, money.fontSize);
