@@ -104,8 +104,9 @@ namespace Example
             sub.tag = "Player";
             sub.layer = Player;
             Ball(sub, 1.5f, false);
-            // Water drag: thrust 2 settles at the top speed of 8, diving 0.5 at 2.
-            sub.AddComponent<Rigidbody>().drag = 0.25f;
+            // Water drag: full thrust 2 alone would settle at 16, past Controls' top speed (8, up to
+            // 12 with the Speed skill), so that cap decides it; diving 0.5 settles at 4.
+            sub.AddComponent<Rigidbody>().drag = 0.125f;
             HealthPlayer health = sub.AddComponent<HealthPlayer>();
             health.health = health.maxHealth = 100;
             HitDetector hit = sub.AddComponent<HitDetector>();
@@ -281,8 +282,8 @@ namespace Example
             gc.listMissionPoints.Add(Checkpoint("Checkpoint1", m.transform, 15));
             gc.listMissionPoints.Add(Checkpoint("Checkpoint2", m.transform, 30));
             MissionPoint finish = Checkpoint("Finish", m.transform, 45);
+            // The finish MissionPoint alone pays the level; a Finish here would win a second time.
             finish.isFinish = true;
-            finish.gameObject.AddComponent<Finish>();
             gc.listMissionPoints.Add(finish);
             m.playersTargetPosition = finish.transform;
             GameObject shelf = Obj("Restarter", m.transform, new Vector3(0, -25, 40));

@@ -44,15 +44,17 @@ namespace Example
                 EngineHost.LoadScene(scene);
             }
             EngineHost.Step();
-            string shown = SceneManager.GetActiveScene().name;
-            Console.WriteLine("scene " + shown);
+            int loads = EngineHost.loads;
+            Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
             string line;
             while ((line = Console.ReadLine()) != null)
             {
                 string did = Do(line);
                 if (did != null) Console.WriteLine(did);
-                if (SceneManager.GetActiveScene().name == shown) continue;
-                Console.WriteLine("scene " + (shown = SceneManager.GetActiveScene().name));
+                // Every load, a reload of the same scene included.
+                if (EngineHost.loads == loads) continue;
+                loads = EngineHost.loads;
+                Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
                 // The new scene's first frame, where its Start methods run.
                 EngineHost.Step();
             }

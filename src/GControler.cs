@@ -40,6 +40,14 @@ public class GControler : MonoBehaviour
 	}
 
 	/// <summary>
+	/// Restart and Main Menu leave the paused level without resuming: the pause ends with the level.
+	/// </summary>
+	void OnDestroy()
+	{
+		PauseUnpause(1);
+	}
+
+	/// <summary>
 	/// A point counts as passed once its finishFx is hidden. The finish is left out of both counts,
 	/// as MissionPoint.WaitAndFinish leaves it out of the total.
 	/// </summary>

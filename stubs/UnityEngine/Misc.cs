@@ -74,7 +74,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		// Every clip given to Play and PlayOneShot, in order.
+		// Every clip given to Play and PlayOneShot, in order, heard or not.
 		public List<AudioClip> played = new List<AudioClip>();
 
 		public AudioClip clip { get; set; }
@@ -82,9 +82,16 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public bool isPlaying { get; private set; }
 
-		public void Play() { played.Add(clip); isPlaying = true; }
+		public void Play() { Speak(clip); isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { played.Add(clip); }
+		public void PlayOneShot(AudioClip clip) { Speak(clip); }
+
+		// The speaker: each clip started is heard as a line, unless the listener is paused.
+		void Speak(AudioClip started)
+		{
+			played.Add(started);
+			if (started && !AudioListener.pause) Console.WriteLine("sound " + started.name);
+		}
 	}
 
 	public static class AudioListener

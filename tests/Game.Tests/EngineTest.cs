@@ -1,6 +1,5 @@
 using Example;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
@@ -47,11 +46,11 @@ namespace Game.Tests
         {
             foreach (string line in lines)
             {
-                string scene = SceneManager.GetActiveScene().name;
+                int loads = EngineHost.loads;
                 string did = Program.Do(line);
                 Assert.False(did != null && did.StartsWith("no active"), did);
                 // As the host does: the new scene's first frame.
-                if (SceneManager.GetActiveScene().name != scene) EngineHost.Step();
+                if (EngineHost.loads != loads) EngineHost.Step();
             }
         }
 

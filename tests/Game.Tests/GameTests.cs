@@ -35,7 +35,7 @@ namespace Game.Tests
         public void ReachingTheFinishUnseenWins()
         {
             Level(3);
-            Play("press Down", "wait 5", "release Down", "axis Vertical 1", "wait 13");
+            Play("press Down", "wait 3", "release Down", "axis Vertical 1", "wait 11");
             Assert.False(Shown("PopupWin"));
             Play("wait 3");
             Assert.True(Shown("PopupWin"));
@@ -69,6 +69,7 @@ namespace Game.Tests
             Assert.True(Sub.position.z > z);
             Play("click Pause", "click PauseRestart");
             Assert.Equal(1, Time.timeScale);
+            Assert.False(AudioListener.pause);
             Assert.False(Shown("PopupPause"));
             Assert.True(Sub.position.z < 1);
             Play("wait 10", "click NextLevel", "axis Vertical 0");
@@ -77,6 +78,7 @@ namespace Game.Tests
             Assert.Equal(1, Time.timeScale);
             Play("click Pause", "click PauseMainMenu");
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+            Assert.False(AudioListener.pause);
             Assert.True(Shown("Shop"));
             Assert.False(Shown("MainMenu"));
         }
@@ -90,7 +92,8 @@ namespace Game.Tests
             Play("axis Vertical 1", "wait 8");
             float speed = Get<Rigidbody>("Submarine").velocity.magnitude;
             Assert.True(Sub.position.z > 20);
-            Assert.True(speed > 8.5f, "top speed 8 before the upgrade, now " + speed);
+            // The skills' cap, 12 (8 before the upgrade), decides the top speed, not the water's drag.
+            Assert.True(speed > 11.9f, "top speed 12 after the upgrade, now " + speed);
             Assert.Equal(speed / 12, Fill("SpeedBar"), 2);
             Assert.False(Shown("RearLamp"));
             Play("axis Vertical -1", "wait 0.1");
@@ -118,7 +121,7 @@ namespace Game.Tests
         public void HullBarsDropOnAHitAndRefillToTheBarsCap()
         {
             Level(1);
-            Play("axis Vertical 1", "wait 3", "axis Vertical 0", "wait 8");
+            Play("axis Vertical 1", "wait 2", "axis Vertical 0", "wait 9");
             HealthPlayer hull = Get<HealthPlayer>("Submarine");
             Assert.InRange(hull.health, 79, 82);
             Assert.InRange(Fill("Hull4"), 0.15f, 0.3f);
@@ -148,7 +151,7 @@ namespace Game.Tests
             Assert.False(Get<WarningLamp>("AirLamp").enabled);
             Play("release Down", "wait 38");
             Assert.True(Get<WarningLamp>("AirLamp").enabled);
-            Play("press Up", "wait 21");
+            Play("press Up", "wait 25");
             Assert.True(Sub.position.y > -1);
             Assert.False(Get<WarningLamp>("DepthLamp").enabled);
             Assert.False(Get<WarningLamp>("AirLamp").enabled);
@@ -161,7 +164,7 @@ namespace Game.Tests
         public void EnemiesAttackTheSeenSubAndSinkWhenKilled()
         {
             Level(1);
-            Play("axis Vertical 1", "wait 3", "axis Vertical 0", "wait 5");
+            Play("axis Vertical 1", "wait 2", "axis Vertical 0", "wait 6");
             BotAi escort = Get<BotAi>("Escort");
             Assert.Equal(BotAi.State.attack, escort.currentState);
             Assert.Equal(BotAi.AttackState.barrelBarrage, escort.attackState);
@@ -270,14 +273,17 @@ namespace Game.Tests
         {
             Level(2);
             Assert.Equal("0/2", TextOf("Checkpoints"));
-            Play("axis Vertical 1", "wait 6");
+            Play("axis Vertical 1", "wait 4", "axis Vertical -1", "press Down", "wait 1");
             Assert.Equal("1/2", TextOf("Checkpoints"));
             Assert.Equal(new Vector3(0, -5, 15), GameObject.Find("RespawnPoint").transform.position);
-            Play("axis Vertical -1", "press Down", "wait 14.5");
+            Play("wait 11");
             Assert.Equal("2/2", TextOf("Checkpoints"));
             Assert.True(Vector3.Distance(new Vector3(0, -5, 30), Sub.position) < 1, "rescued at " + Sub.position);
             Play("release Down", "axis Vertical 1", "wait 6");
             Assert.True(Shown("PopupWin"));
+            Assert.Equal(2150, Money);
+            // The finish pays once, whatever is pressed after the win.
+            Play("click Pause", "click Resume", "wait 4");
             Assert.Equal(2150, Money);
         }
 
