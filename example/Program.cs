@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -31,6 +32,8 @@ namespace Example
         {
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             string scene = args.Length > 0 ? args[0] : "Menu";
+            // The saved game, as a player's device keeps it between starts; deleting the file starts a new game.
+            PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Submarine", "playerprefs.txt");
             Screen.width = 1280;
             Screen.height = 720;
             Scenes.Register();

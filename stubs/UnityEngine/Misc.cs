@@ -1,6 +1,7 @@
-// Stand-in for the Unity engine: assets, PlayerPrefs, Resources, audio, light, render settings, camera, animator, particles, input, screen, Application, Debug, WWW, NavMeshAgent and the inspector attributes.
+// Stand-in for the Unity engine: assets, PlayerPrefs (in memory, and in a file that the host names), Resources, audio, light, render settings, camera, animator, particles, input, screen, Application, Debug, WWW, NavMeshAgent and the inspector attributes.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
@@ -42,17 +43,51 @@ namespace UnityEngine
 		public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0f;
 	}
 
-	// Kept in memory for the process.
+	// Kept in memory, and in the file that the host names (read on first use, written on each change)
+	// so that a game goes on from one start to the next; in memory only when no file is named (tests).
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		public static string file;
+		static Dictionary<string, object> values;
 
-		public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static void SetInt(string key, int value) { values[key] = value; }
-		public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-		public static void SetFloat(string key, float value) { values[key] = value; }
-		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteAll() { values.Clear(); }
+		static Dictionary<string, object> Values
+		{
+			get
+			{
+				if (values != null) return values;
+				values = new Dictionary<string, object>();
+				// One value a line: type, key and value, tab-separated.
+				if (file != null && File.Exists(file))
+					foreach (string[] p in File.ReadAllLines(file).Select(l => l.Split('\t')))
+						values[p[1]] = p[0] == "int" ? int.Parse(p[2], CultureInfo.InvariantCulture) : (object)float.Parse(p[2], CultureInfo.InvariantCulture);
+				return values;
+			}
+		}
+
+		static void Set(string key, object value)
+		{
+			Values[key] = value;
+			Save();
+		}
+
+		static void Save()
+		{
+			if (file == null) return;
+			Directory.CreateDirectory(Path.GetDirectoryName(file));
+			File.WriteAllLines(file, values.Select(v => (v.Value is int ? "int\t" : "float\t") + v.Key + "\t" + Convert.ToString(v.Value, CultureInfo.InvariantCulture)));
+		}
+
+		public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
+		public static void SetInt(string key, int value) { Set(key, value); }
+		public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
+		public static void SetFloat(string key, float value) { Set(key, value); }
+		public static bool HasKey(string key) => Values.ContainsKey(key);
+
+		public static void DeleteAll()
+		{
+			Values.Clear();
+			Save();
+		}
 	}
 
 	public static class Resources

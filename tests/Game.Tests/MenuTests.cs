@@ -70,6 +70,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PurchasesAndChoicesComeBackAfterARestart()
+		{
+			Open();
+			Play("click Play", "click SkillsNext", "click BuySub2", "click SkinsOpen", "click SkinNext", "click SkinBuy", "click SkinsBack");
+			// A new start: the persistent managers are built again from what was saved.
+			UnityEngine.Object.DestroyImmediate(LANRIDORVariables.Instance.gameObject);
+			Open();
+			Play("click Play");
+			Assert.Equal("700", TextOf("Money"));
+			Assert.True(Shown("Sub2"));
+			Assert.False(Shown("BuySub2"));
+			Assert.Equal("sub2_skin2", SpriteOf("SubImage2"));
+			Play("click SkinsOpen", "click SkinPrev", "click SkinNext");
+			Assert.False(Shown("SkinBuy"));
+			Assert.Equal(1, LanridorShopBalance.Instance.characters[1].skinId);
+		}
+
+		[Fact]
 		public void ItemsShopBuysAndPages()
 		{
 			Open();

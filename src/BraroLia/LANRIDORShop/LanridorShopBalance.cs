@@ -140,6 +140,7 @@ namespace BraroLia.LanridorShop
 			{
 				PlayerPrefs.SetInt (this.varSkinBuying, _isBuying ? 1 : 0);
 			}
+			this.isBuying = PlayerPrefs.GetInt (this.varSkinBuying) != 0;
 		}
 
 		public void Buy ()
@@ -283,7 +284,10 @@ namespace BraroLia.LanridorShop
 
 				section = balance.GetField ("characters");
 				foreach (string name in section.keys) {
-					characters.Add (new CharacterBalance (name, ToDictionary (section.GetField (name))));
+					Dictionary<string, int> data = ToDictionary (section.GetField (name));
+					// The skin chosen in the skins shop, saved as "SkinId_<index>", replaces the default.
+					data ["skinId"] = PlayerPrefs.GetInt ("SkinId_" + characters.Count, data ["skinId"]);
+					characters.Add (new CharacterBalance (name, data));
 				}
 
 				section = balance.GetField ("items");

@@ -52,7 +52,7 @@ namespace BraroLia.LANRIDORShop.SkillsShop
 					// Paging onto an owned character makes it current. Unowned pages leave the
 					// selection as it is.
 					if (characterSlots [i].isBought) {
-						BraroLia.Localization.LANRIDORVariables.Instance.SetVariable (varCurrentCharacter, i);
+						BraroLia.Localization.LANRIDORVariables.Instance.SaveVariable (varCurrentCharacter, i);
 					}
 					characterSlots [i].gameObject.SetActive (true);
 					for (int j = 0; j < skillSlots.Length; j++) {
