@@ -1,6 +1,8 @@
 using System.Reflection;
+using BraroLia.Localization;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Example
@@ -47,6 +49,22 @@ namespace Example
             Button b = go.AddComponent<Button>();
             b.onClick.AddListener(onClick);
             return b;
+        }
+
+        /// <summary>A Text whose LANRIDORTextLocalizator shows the text for textKey.</summary>
+        public static LANRIDORTextLocalizator Loc(string name, Transform parent, string textKey = "")
+        {
+            LANRIDORTextLocalizator l = Txt(name, parent).gameObject.AddComponent<LANRIDORTextLocalizator>();
+            l.textKey = textKey;
+            return l;
+        }
+
+        /// <summary>Adds to trigger an entry that calls call on the pointer event type.</summary>
+        public static void Entry(EventTrigger trigger, EventTriggerType type, UnityAction call)
+        {
+            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
+            entry.callback.AddListener(data => call());
+            trigger.triggers.Add(entry);
         }
 
         public static Sprite Art(string name)

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using BraroLia;
-using BraroLia.Localization;
 using UnityEngine;
 using UnityEngine.AI;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Example.Build;
@@ -90,7 +88,7 @@ namespace Example
             Btn("PauseRestart", gm.popupPause.transform, gm.ButtonRestart);
             Btn("PauseMainMenu", gm.popupPause.transform, gm.ButtonMainMenu);
             gm.popupWin = Popup("PopupWin", canvas, "VICTORY");
-            Txt("WinMoney", gm.popupWin.transform).gameObject.AddComponent<LANRIDORTextLocalizator>().textKey = "%MONEY%";
+            Loc("WinMoney", gm.popupWin.transform, "%MONEY%");
             Btn("NextLevel", gm.popupWin.transform, gm.ButtonNextLevel);
             Btn("WinRestart", gm.popupWin.transform, gm.ButtonRestart);
             Btn("WinMainMenu", gm.popupWin.transform, gm.ButtonMainMenu);
@@ -368,9 +366,8 @@ namespace Example
 
         static GameObject Popup(string name, Transform canvas, string title)
         {
-            GameObject go = Img(name, canvas, name).gameObject;
+            GameObject go = Template(name, canvas);
             Txt(name + "Title", go.transform, title);
-            go.SetActive(false);
             return go;
         }
 
@@ -388,15 +385,8 @@ namespace Example
         static void Pointer(string name, Transform parent, Controls controls, float amount)
         {
             EventTrigger trigger = Img(name, parent, name).gameObject.AddComponent<EventTrigger>();
-            trigger.triggers.Add(Entry(EventTriggerType.PointerDown, e => controls.BTN_UpAndDown(amount)));
-            trigger.triggers.Add(Entry(EventTriggerType.PointerUp, e => controls.BTN_UpAndDown(0)));
-        }
-
-        static EventTrigger.Entry Entry(EventTriggerType type, UnityAction<BaseEventData> call)
-        {
-            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
-            entry.callback.AddListener(call);
-            return entry;
+            Entry(trigger, EventTriggerType.PointerDown, () => controls.BTN_UpAndDown(amount));
+            Entry(trigger, EventTriggerType.PointerUp, () => controls.BTN_UpAndDown(0));
         }
 
         static Mission NewMission(string name, bool stealth)

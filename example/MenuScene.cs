@@ -7,7 +7,6 @@ using BraroLia.LANRIDORShop.SkillsShop;
 using BraroLia.LANRIDORShop.SkinsShop;
 using BraroLia.Localization;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using static Example.Build;
@@ -33,8 +32,8 @@ namespace Example
             Styled(Txt("Title", main, "SUBMARINES"), TextStyleType.Header);
             Styled(Txt("PlayLabel", Btn("Play", main, init.ShowShop).transform, "PLAY"), TextStyleType.Button);
             DailyReward daily = Ui("DailyReward", main).AddComponent<DailyReward>();
-            daily.dayImages = Images("Day", daily.transform, 7, null);
-            for (int i = 0; i < 7; i++) daily.dayImages[i].sprite = Art("reward_day" + (i + 1));
+            daily.dayImages = new Image[7];
+            for (int i = 0; i < 7; i++) daily.dayImages[i] = Img("Day" + (i + 1), daily.transform, "reward_day" + (i + 1));
             daily.todayImage = Img("Today", daily.transform);
 
             init.panelTop = Ui("PanelTop", canvas);
@@ -124,7 +123,7 @@ namespace Example
             Set(bar, "iconSegmentOn", Art("segment_on"));
             Set(bar, "iconSegmentOff", Art("segment_off"));
             Set(bar, "upgradeI", Images("Segment", bar.transform, 10, "segment_off"));
-            bar.btn = Img("BarButton", bar.transform, "bar_button").gameObject.AddComponent<Button>();
+            Img("BarButton", bar.transform, "bar_button").gameObject.AddComponent<Button>();
             return ss.gameObject;
         }
 
@@ -184,8 +183,8 @@ namespace Example
             swipe.speed = 10;
             swipe.leftBorderX = -640;
             EventTrigger trigger = panel.AddComponent<EventTrigger>();
-            Pointer(trigger, EventTriggerType.PointerDown, () => swipe.SetActiveSwipe(true));
-            Pointer(trigger, EventTriggerType.PointerUp, () => swipe.SetActiveSwipe(false));
+            Entry(trigger, EventTriggerType.PointerDown, () => swipe.SetActiveSwipe(true));
+            Entry(trigger, EventTriggerType.PointerUp, () => swipe.SetActiveSwipe(false));
             Sprite opened = Art("level_opened"), locked = Art("level_locked");
             for (int i = 1; i <= 3; i++)
             {
@@ -195,7 +194,7 @@ namespace Example
                 level = b.gameObject.AddComponent<LevelButton>();
                 level.levelNumber = i;
                 level.textLevelNumber = Txt("LevelNumber" + i, b.transform, i.ToString());
-                level.title = Loc("LevelTitle" + i, b.transform, "LEVEL");
+                Loc("LevelTitle" + i, b.transform, "LEVEL");
                 level.spriteButtonOpened = opened;
                 level.spriteButtonLocked = locked;
                 level.locker = Img("Locker" + i, b.transform, "locker");
@@ -211,21 +210,6 @@ namespace Example
                 level.needInfoFlags = new bool[3];
                 level.buyLevelFlags = new bool[3];
             }
-        }
-
-        static void Pointer(EventTrigger trigger, EventTriggerType type, UnityAction call)
-        {
-            EventTrigger.Entry entry = new EventTrigger.Entry { eventID = type };
-            entry.callback.AddListener(data => call());
-            trigger.triggers.Add(entry);
-        }
-
-        /// <summary>A Text whose LANRIDORTextLocalizator shows the text for textKey.</summary>
-        static LANRIDORTextLocalizator Loc(string name, Transform parent, string textKey = "")
-        {
-            LANRIDORTextLocalizator l = Txt(name, parent).gameObject.AddComponent<LANRIDORTextLocalizator>();
-            l.textKey = textKey;
-            return l;
         }
 
         static void Styled(Text text, TextStyleType type)

@@ -31,7 +31,6 @@ namespace Game.Tests
 			Assert.False(Shown("MainMenu"));
 			Assert.True(Shown("PanelTop") && Shown("Shop"));
 			Open();
-			EngineHost.Step();
 			Assert.False(Shown("MainMenu"));
 			Assert.True(Shown("PanelTop") && Shown("SkillsShop"));
 		}
@@ -49,7 +48,6 @@ namespace Game.Tests
 			Assert.Equal(900, Money);
 			Assert.Equal("buy", SoundMng.Instance.audioSource.played.Last().name);
 			Open();
-			EngineHost.Step();
 			Assert.Equal("Barracuda", TextOf("SubName2"));
 			Assert.False(Shown("BuySub2"));
 			Assert.Equal("900", TextOf("Money"));
@@ -211,7 +209,6 @@ namespace Game.Tests
 		public void TestAdsScreenListsBookAndRestarts()
 		{
 			Open("TestAds");
-			EngineHost.Step();
 			string info = TextOf("Info");
 			Assert.Contains("Не загружены данные по Crosspromo и Youtube", info);
 			Assert.Contains("Облако недоступно", info);

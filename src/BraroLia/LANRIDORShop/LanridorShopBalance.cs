@@ -131,7 +131,6 @@ namespace BraroLia.LanridorShop
 			this.skinName = _skinName;
 			this.characterName = _characterName;
 
-			this.isBuying = _isBuying;
 			this.cost = _cost;
 
 			// The key is "<character>_<skin>_ISBUYING" and is seeded only when absent.

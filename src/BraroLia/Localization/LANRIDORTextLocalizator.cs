@@ -25,7 +25,7 @@ namespace BraroLia.Localization
 			string[] parts = textKey.Split ('+');
 			for (int i = 0; i < parts.Length; i++) {
 				if (parts [i].StartsWith ('%')) {
-					parts [i] = ((int)LANRIDORVariables.Instance.GetVariable (parts [i])).ToString ();
+					parts [i] = LANRIDORVariables.Instance.GetInt (parts [i]).ToString ();
 				} else {
 					parts [i] = LANRIDORLocalization.Instance.GetText (parts [i], 0);
 				}
