@@ -17,9 +17,7 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 	public class HeaderAttribute : Attribute
 	{
-		public readonly string header;
-
-		public HeaderAttribute(string header) { this.header = header; }
+		public HeaderAttribute(string header) { }
 	}
 
 	public class Sprite : Object { }
@@ -27,7 +25,6 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public TextAsset() : this("") { }
 		public TextAsset(string text) { this.text = text; }
 
 		public string text { get; }
@@ -40,7 +37,6 @@ namespace UnityEngine
 
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
-		public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0f;
 	}
 
 	// Kept in memory, and in the file that the host names (read on first use, written on each change)
@@ -114,11 +110,8 @@ namespace UnityEngine
 
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1f;
-		public bool isPlaying { get; private set; }
 
-		public void Play() { Speak(clip); isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { Speak(clip); }
 		public void PlayOneShot(AudioClip clip) { Speak(clip); }
 
 		// The speaker: each clip started is heard as a line, unless the listener is paused.
@@ -137,7 +130,6 @@ namespace UnityEngine
 	public class Light : Behaviour
 	{
 		public float intensity { get; set; } = 1f;
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class LensFlare : Behaviour { }
@@ -162,7 +154,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView { get; set; } = 60f;
+		public float fieldOfView { get; } = 60f;
 		public float farClipPlane { get; set; } = 1000f;
 
 		// The first enabled camera of an active object tagged MainCamera.
@@ -170,10 +162,8 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (GameObject go in EngineHost.objects)
-					if (go.CompareTag("MainCamera") && EngineHost.Running(go))
-						foreach (Component c in go.components)
-							if (c is Camera cam && cam.enabled) return cam;
+				foreach (Camera cam in FindObjectsOfType<Camera>())
+					if (cam.enabled && cam.CompareTag("MainCamera")) return cam;
 				return null;
 			}
 		}
@@ -248,28 +238,24 @@ namespace UnityEngine
 		public static int height { get; set; } = 720;
 	}
 
-	// A real HTTP request, started by the constructor: GET, or POST when there is postData.
+	// A real HTTP GET, started by the constructor (the game sends no postData).
 	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient(new HttpClientHandler { UseCookies = false });
 		readonly Task task;
 
-		public WWW(string url) : this(url, null, null) { }
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			task = Fetch(url, postData, headers);
+			task = Fetch(url, headers);
 		}
 
-		async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)
+		async Task Fetch(string url, Dictionary<string, string> headers)
 		{
 			try
 			{
-				HttpRequestMessage request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-				if (postData != null) request.Content = new ByteArrayContent(postData);
+				HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, url);
 				if (headers != null)
-					foreach (KeyValuePair<string, string> h in headers)
-						if (!request.Headers.TryAddWithoutValidation(h.Key, h.Value)) request.Content?.Headers.TryAddWithoutValidation(h.Key, h.Value);
+					foreach (KeyValuePair<string, string> h in headers) request.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				using (HttpResponseMessage response = await http.SendAsync(request))
 				{
 					byte[] body = await response.Content.ReadAsByteArrayAsync();

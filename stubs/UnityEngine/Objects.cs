@@ -59,12 +59,9 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static Object Instantiate(Object original) => Copy(original, null, false, Vector3.zero, Quaternion.identity);
-		public static Object Instantiate(Object original, Transform parent) => Copy(original, parent, false, Vector3.zero, Quaternion.identity);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Copy(original, null, true, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
+		public static T Instantiate<T>(T original) where T : Object => (T)Copy(original, null, false, Vector3.zero, Quaternion.identity);
+		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Copy(original, parent, false, Vector3.zero, Quaternion.identity);
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Copy(original, null, true, position, rotation);
 
 		// Copies the hierarchy with every instance field of its components; references into the copy are re-pointed at
 		// the copies, arrays, lists and [Serializable] plain classes are copied, other references shared.
@@ -156,8 +153,6 @@ namespace UnityEngine
 		Transform tr;
 		bool active = true;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -228,19 +223,20 @@ namespace UnityEngine
 			return found.Length > 0 ? found[0] : default(T);
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		// Active objects only.
+		public T[] GetComponentsInChildren<T>()
 		{
 			List<T> found = new List<T>();
-			Collect(this, found, includeInactive);
+			Collect(this, found);
 			return found.ToArray();
 		}
 
-		static void Collect<T>(GameObject go, List<T> found, bool includeInactive)
+		static void Collect<T>(GameObject go, List<T> found)
 		{
-			if (!includeInactive && !go.activeInHierarchy) return;
+			if (!go.activeInHierarchy) return;
 			foreach (Component c in go.components)
 				if (c is T t) found.Add(t);
-			foreach (Transform child in go.tr.children) Collect(child.gameObject, found, includeInactive);
+			foreach (Transform child in go.tr.children) Collect(child.gameObject, found);
 		}
 
 		// Active objects of the running scene only.
@@ -268,7 +264,7 @@ namespace UnityEngine
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
 	}
 
 	public class Behaviour : Component
@@ -295,7 +291,7 @@ namespace UnityEngine
 		public Vector3 localPosition { get { return lp; } set { lp = value; } }
 		public Quaternion localRotation { get { return lr; } set { lr = value; } }
 		public Vector3 localScale { get { return ls; } set { ls = value; } }
-		public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles => lr.eulerAngles;
 
 		public Vector3 position
 		{
@@ -313,7 +309,6 @@ namespace UnityEngine
 		public Vector3 lossyScale => parentTr != null ? Vector3.Scale(parentTr.lossyScale, ls) : ls;
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 		public Transform root => parentTr != null ? parentTr.root : this;
 		public Transform parent { get { return parentTr; } set { SetParent(value); } }
 
@@ -357,12 +352,8 @@ namespace UnityEngine
 			if (parent != null) parent.children.Add(this);
 		}
 
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) lr = lr * q;
-			else rotation = q * rotation;
-		}
+		// About the local axes; Space.World is not used with Rotate.
+		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) { lr = lr * Quaternion.Euler(eulers); }
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
 		{

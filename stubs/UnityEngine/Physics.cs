@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: plain physics, sphere and axis-aligned box colliders, triggers, Rigidbody, Raycast and LayerMask.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -49,31 +50,26 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
-		public float mass { get; set; } = 1f;
 		public float drag { get; set; }
 
-		public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
+		// As for a mass of 1.
+		public void AddForce(Vector3 force) { velocity += force * Time.deltaTime; }
 	}
 
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 	}
 
 	public struct RaycastHit
 	{
 		public Vector3 point { get; internal set; }
-		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Transform transform => collider.attachedRigidbody ? collider.attachedRigidbody.transform : collider.transform;
 	}
 
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
-
 		// Overlapping pairs of the last step, and whether each is a trigger pair.
 		internal static Dictionary<(Collider, Collider), bool> contacts = new Dictionary<(Collider, Collider), bool>(new Same());
 
@@ -83,26 +79,14 @@ namespace UnityEngine
 			public int GetHashCode((Collider, Collider) p) => HashCode.Combine(RuntimeHelpers.GetHashCode(p.Item1), RuntimeHelpers.GetHashCode(p.Item2));
 		}
 
-		static List<Collider> Colliders()
-		{
-			List<Collider> list = new List<Collider>();
-			foreach (GameObject go in EngineHost.objects)
-				if (EngineHost.Running(go))
-					foreach (Component c in go.components)
-						if (c is Collider col && col.enabled) list.Add(col);
-			return list;
-		}
+		static Collider[] Colliders() => Object.FindObjectsOfType<Collider>().Where(c => c.enabled).ToArray();
 
 		static readonly HashSet<int> ignored = new HashSet<int>();
 
 		static int Pair(int a, int b) => Math.Min(a, b) * 32 + Math.Max(a, b);
 
 		// The layer collision matrix: colliders on an ignored pair of layers never meet.
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-		{
-			if (ignore) ignored.Add(Pair(layer1, layer2));
-			else ignored.Remove(Pair(layer1, layer2));
-		}
+		public static void IgnoreLayerCollision(int layer1, int layer2) { ignored.Add(Pair(layer1, layer2)); }
 
 		static bool Live(Collider c) => !c.destroyed && c.enabled && EngineHost.Running(c.gameObject);
 
@@ -130,8 +114,8 @@ namespace UnityEngine
 							rb.velocity *= Mathf.Clamp01(1f - rb.drag * dt);
 							rb.transform.position += rb.velocity * dt;
 						}
-			List<Collider> cs = Colliders();
-			int n = cs.Count;
+			Collider[] cs = Colliders();
+			int n = cs.Length;
 			Rigidbody[] body = new Rigidbody[n];
 			Vector3[] pos = new Vector3[n], half = new Vector3[n];
 			float[] radius = new float[n];
@@ -143,7 +127,6 @@ namespace UnityEngine
 				half[i] = cs[i].Half;
 			}
 			Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>(new Same());
-			HashSet<(Collider, Collider)> entered = new HashSet<(Collider, Collider)>(new Same());
 			for (int i = 0; i < n; i++)
 				for (int j = i + 1; j < n; j++)
 				{
@@ -151,13 +134,12 @@ namespace UnityEngine
 					if (ignored.Contains(Pair(cs[i].gameObject.layer, cs[j].gameObject.layer))) continue;
 					if (!Overlap(pos[i], radius[i], half[i], pos[j], radius[j], half[j])) continue;
 					now[(cs[i], cs[j])] = cs[i].isTrigger || cs[j].isTrigger;
-					if (!contacts.ContainsKey((cs[i], cs[j]))) entered.Add((cs[i], cs[j]));
 				}
 			Dictionary<(Collider, Collider), bool> old = contacts;
 			contacts = now;
 			foreach (var p in now)
 			{
-				bool isNew = entered.Contains(p.Key);
+				bool isNew = !old.ContainsKey(p.Key);
 				if (p.Value)
 				{
 					if (isNew) Both(p.Key, "OnTriggerEnter");
@@ -188,18 +170,18 @@ namespace UnityEngine
 				if (c is MonoBehaviour b && !b.destroyed) EngineHost.Send(b, message, other);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
 		{
 			return Raycast(origin, direction, out RaycastHit hit, maxDistance, layerMask);
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			return Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 		}
 
 		// The nearest collider (triggers too) on a layer of the mask; one that holds the origin is not hit.
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default(RaycastHit);
 			Vector3 d = direction.normalized;
@@ -213,7 +195,7 @@ namespace UnityEngine
 				if (t >= 0f && t <= best)
 				{
 					best = t;
-					hitInfo = new RaycastHit { point = origin + d * t, distance = t, collider = c };
+					hitInfo = new RaycastHit { point = origin + d * t, collider = c };
 					found = true;
 				}
 			}

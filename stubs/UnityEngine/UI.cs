@@ -23,7 +23,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { calls.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { calls.RemoveAll(c => c == call); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
 	}
 }
@@ -61,7 +60,7 @@ namespace UnityEngine.UI
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent { }
 
-		public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+		public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 	}
 
 	public class Shadow : MonoBehaviour
@@ -79,7 +78,7 @@ namespace UnityEngine.EventSystems
 
 	public class EventSystem : MonoBehaviour
 	{
-		public static EventSystem current { get; set; }
+		public static EventSystem current { get; }
 	}
 
 	public class BaseEventData
@@ -92,7 +91,7 @@ namespace UnityEngine.EventSystems
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
 
-	public enum EventTriggerType { PointerEnter = 0, PointerExit = 1, PointerDown = 2, PointerUp = 3, PointerClick = 4 }
+	public enum EventTriggerType { PointerDown = 2, PointerUp = 3, PointerClick = 4 }
 
 	public class EventTrigger : MonoBehaviour
 	{
@@ -106,7 +105,7 @@ namespace UnityEngine.EventSystems
 			public TriggerEvent callback = new TriggerEvent();
 		}
 
-		public List<Entry> triggers { get; set; } = new List<Entry>();
+		public List<Entry> triggers { get; } = new List<Entry>();
 
 		public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
 		public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
