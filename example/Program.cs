@@ -33,7 +33,7 @@ namespace Example
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             string scene = args.Length > 0 ? args[0] : "Menu";
             // The saved game, as a player's device keeps it between starts; deleting the file starts a new game.
-            PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Submarine", "playerprefs.txt");
+            PlayerPrefs.file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.Create), "Submarine", "playerprefs.txt");
             Screen.width = 1280;
             Screen.height = 720;
             Scenes.Register();
