@@ -114,10 +114,16 @@ namespace BraroLia
 		{
 			if(!alreadywin)
 			{
-				Invoke("Win", delay);
+				Invoke("WinDelayed", delay);
 				
 				alreadywin = true;
 			}
+		}
+
+		// Invoke calls only methods without parameters, so the delayed Win is called from here.
+		private void WinDelayed()
+		{
+			Win();
 		}
 
 		public void Lose(int _scores = 0)
