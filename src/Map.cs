@@ -50,6 +50,7 @@ public class Map : MonoBehaviour
         var.WorldGO = _worldGO;
         var.WorldTr = _worldGO.transform;
         var.MapGO = Instantiate(objOnMap);
+        var.MapGO.GetComponent<Image>().sprite = _sprite;
         var.MapTr = var.MapGO.GetComponent<RectTransform>();
         var.MapTr.SetParent(BackGround.transform);
         objectsOnTheMap.Add(var);

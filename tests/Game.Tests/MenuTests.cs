@@ -101,6 +101,25 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ShopsPageOnlyOverWhatTheBalanceHolds()
+		{
+			Open();
+			LanridorShopBalance balance = LanridorShopBalance.Instance;
+			balance.characters.RemoveAt(3);
+			balance.characters[0].skins.RemoveAt(3);
+			balance.items.RemoveRange(4, 2);
+			Play("click Play", "click SkillsNext", "click SkillsNext");
+			Assert.True(Shown("Sub3") && Shown("SkillName1"));
+			Assert.False(Shown("SkillsNext") || Shown("Sub4"));
+			Play("click SkinsOpen", "click SkinNext", "click SkinNext");
+			Assert.True(Shown("Skin1_3"));
+			Assert.False(Shown("SkinNext") || Shown("Skin1_4"));
+			Play("click SkinsBack", "click ItemsOpen", "click ItemsNext");
+			Assert.True(Shown("Item2") && Shown("Item4"));
+			Assert.False(Shown("ItemsNext") || Shown("Item5") || Shown("Item6"));
+		}
+
+		[Fact]
 		public void LocalizedTextsFollowVariables()
 		{
 			Open();

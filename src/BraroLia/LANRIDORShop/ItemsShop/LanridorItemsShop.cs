@@ -16,9 +16,9 @@ namespace BraroLia.LANRIDORShop.ItemsShop
 		public int slideSlotCountToSlide = 1;
 		void Start ()
 		{
-			// This is the number of window positions. For example, (6 - 3 + 1) / 1 = 4, so
-			// pageIndex runs 0..3.
-			pagesTotal = (slotCountTotal - slotCountOnScene + 1) / slideSlotCountToSlide;
+			// This is the number of window positions over the slots the balance fills. For example,
+			// (6 - 3 + 1) / 1 = 4, so pageIndex runs 0..3.
+			pagesTotal = (Mathf.Min (slotCountTotal, LanridorShopBalance.Instance.items.Count) - slotCountOnScene + 1) / slideSlotCountToSlide;
 			if (!PlayerPrefs.HasKey ("itemsShopPageIndex")) {
 				PlayerPrefs.SetInt ("itemsShopPageIndex", pageIndex);
 			} else {

@@ -39,6 +39,8 @@ namespace BraroLia.LANRIDORShop.SkillsShop
 					characterSlots [i].gameObject.SetActive (false);
 				}
 			}
+			// Pages end at the last character in the balance.
+			pagesTotal = Mathf.Min (pagesTotal, LanridorShopBalance.Instance.characters.Count);
 			Show ();
 		}
 
@@ -56,8 +58,7 @@ namespace BraroLia.LANRIDORShop.SkillsShop
 					}
 					characterSlots [i].gameObject.SetActive (true);
 					for (int j = 0; j < skillSlots.Length; j++) {
-						// Page i reads characters[i], so a page works only if a balance entry
-						// exists for it.
+						// Page i reads characters[i]; Start keeps pages within the balance.
 						var list = LanridorShopBalance.Instance.characters [i].skills;
 						// skillIdOffset shifts which skills the fixed slots show. With 3 slots,
 						// offset 3 and 5 skills, skills 3 and 4 are shown and the third slot is

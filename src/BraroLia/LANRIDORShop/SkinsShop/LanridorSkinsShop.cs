@@ -29,9 +29,9 @@ namespace BraroLia.LANRIDORShop.SkinsShop
 		{
             int characterIndex = LANRIDORVariables.Instance.GetInt("%CURRENT_CHARACTER%");
 
-			// Number of window positions when sliding by slideSlotCountToSlide: with 4 slots, 1
-			// shown and step 1, (4 - 1 + 1) / 1 = 4 pages.
-			pagesTotal = (slotCountTotal - slotCountOnScene + 1) / slideSlotCountToSlide;
+			// Number of window positions over the slots the character's skins fill, sliding by
+			// slideSlotCountToSlide: with 4 slots, 1 shown and step 1, (4 - 1 + 1) / 1 = 4 pages.
+			pagesTotal = (Mathf.Min(slotCountTotal, LanridorShopBalance.Instance.characters[characterIndex].skins.Count) - slotCountOnScene + 1) / slideSlotCountToSlide;
 
             // The first visit stores the inspector's pageIndex as the chosen skin; later visits
             // reopen on the saved skin.
