@@ -17,9 +17,9 @@ public class HealthPlayer : Health
 
     private void Start()
     {
-        var intLanridorVariables = (int)LANRIDORVariables.Instance.GetVariable("%CURRENT_CHARACTER%");
+        var currentCharacter = (int)LANRIDORVariables.Instance.GetVariable("%CURRENT_CHARACTER%");
 
-        CharacterBalance characterBalance = LanridorShopBalance.Instance.characters[intLanridorVariables];
+        CharacterBalance characterBalance = LanridorShopBalance.Instance.characters[currentCharacter];
         maxHealth = LanridorShopBalance.Instance.GetSkillValue("SKILL_STRUCTURE", characterBalance.skills[0].currentLevel);
         health = maxHealth;
         // SKILL_REPAIR is treated as a percent: 150 gives 1.5 times the base rate.

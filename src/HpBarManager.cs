@@ -68,9 +68,9 @@ public class HpBarManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        var intLanridorVariables = (int)LANRIDORVariables.Instance.GetVariable("%CURRENT_CHARACTER%");
+        var currentCharacter = (int)LANRIDORVariables.Instance.GetVariable("%CURRENT_CHARACTER%");
 
-        CharacterBalance characterBalance = LanridorShopBalance.Instance.characters[intLanridorVariables];
+        CharacterBalance characterBalance = LanridorShopBalance.Instance.characters[currentCharacter];
         maxHealth = LanridorShopBalance.Instance.GetSkillValue("SKILL_STRUCTURE", characterBalance.skills[0].currentLevel);
 
         // Same SKILL_STRUCTURE lookup as HealthPlayer; the bars match its regeneration caps only

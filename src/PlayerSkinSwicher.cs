@@ -8,9 +8,8 @@ public class PlayerSkinSwicher : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-        var controller = (LANRIDORVariables)LANRIDORVariables.Instance;
-        var intLanridorVariables = (int)controller.GetVariable("%CURRENT_CHARACTER%");
-        SwichSkin(intLanridorVariables);
+        var currentCharacter = (int)LANRIDORVariables.Instance.GetVariable("%CURRENT_CHARACTER%");
+        SwichSkin(currentCharacter);
 
     }
 

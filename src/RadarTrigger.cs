@@ -19,9 +19,9 @@ public class RadarTrigger : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        var intLanridorVariables = (int)LANRIDORVariables.Instance.GetVariable("%CURRENT_CHARACTER%");
+        var currentCharacter = (int)LANRIDORVariables.Instance.GetVariable("%CURRENT_CHARACTER%");
 
-        CharacterBalance characterBalance = LanridorShopBalance.Instance.characters[intLanridorVariables];
+        CharacterBalance characterBalance = LanridorShopBalance.Instance.characters[currentCharacter];
         float sonarMultipler = 1;
         // Skill slot 7 is treated as a percent: 120 scales both the radius and the gradient to 1.2
         // times.
