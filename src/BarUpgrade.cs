@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class BarUpgrade : MonoBehaviour
 {
     //0 - 10
-    private int lvlSusla;
+    private int lvlUpgrade;
 
 
     [SerializeField] private Sprite iconSegmentOn;
@@ -21,15 +21,15 @@ public class BarUpgrade : MonoBehaviour
 	}
 
     // Обновление внешнего вида полосы
-    public void UpdateVisualBar(int _lvlSusla)
+    public void UpdateVisualBar(int _lvlUpgrade)
     {
         // Level counts lit segments from the left, so level 3 lights segments 0–2; zero or less
         // lights none, and any level beyond the array lights all.
-        lvlSusla = _lvlSusla;
+        lvlUpgrade = _lvlUpgrade;
 
 		for (int i = 0; i < upgradeI.Length; i++)
 		{
-	        if(i <= lvlSusla - 1)
+	        if(i <= lvlUpgrade - 1)
 	        {
 	            upgradeI[i].sprite = iconSegmentOn;
 	        }
