@@ -8,7 +8,7 @@ public class CargoCheck : MonoBehaviour
 
 	void Start()
 	{
-		gc = FindObjectOfType (typeof(GControler)) as GControler;
+		gc = FindObjectOfType<GControler> ();
 	}
 
 	void Update()

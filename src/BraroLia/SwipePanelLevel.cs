@@ -26,7 +26,7 @@ namespace BraroLia
         public float leftBorderX;
 
         private void Awake() {
-            tr = GetComponent(typeof(Transform)) as Transform;
+            tr = GetComponent<Transform>();
         }
 
         public void SetActiveSwipe(bool b) {

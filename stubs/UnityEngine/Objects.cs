@@ -191,13 +191,6 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components)
-				if (type.IsInstanceOfType(c)) return c;
-			return null;
-		}
-
 		public T GetComponent<T>()
 		{
 			foreach (Component c in components)
@@ -259,7 +252,6 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public bool CompareTag(string tag) => gameObject.tag == tag;
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
