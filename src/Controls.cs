@@ -40,9 +40,9 @@ public class Controls : MonoBehaviour {
 		CharacterBalance character = LanridorShopBalance.Instance.characters[LANRIDORVariables.Instance.GetInt("%CURRENT_CHARACTER%")];
 		// Skills scale relative to level 0; if level 3 speed value is 150 and level 0 is 100,
 		// maxSpeed becomes 12.
-		maxSpeed *= (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_SPEED", character.skills[3].currentLevel) / (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_SPEED", 0);
-		accelerationForward *= (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_ACCELERATION", character.skills[4].currentLevel) / (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_ACCELERATION", 0);
-		accelerationDive *= (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_DIVING", character.skills[5].currentLevel) / (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_DIVING", 0);
+		maxSpeed *= (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_SPEED", character.skills[3].currentLevel) / LanridorShopBalance.Instance.GetSkillValue("SKILL_SPEED", 0);
+		accelerationForward *= (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_ACCELERATION", character.skills[4].currentLevel) / LanridorShopBalance.Instance.GetSkillValue("SKILL_ACCELERATION", 0);
+		accelerationDive *= (float)LanridorShopBalance.Instance.GetSkillValue("SKILL_DIVING", character.skills[5].currentLevel) / LanridorShopBalance.Instance.GetSkillValue("SKILL_DIVING", 0);
 
 		rb = body.GetComponent<Rigidbody>();
 	}

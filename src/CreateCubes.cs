@@ -7,7 +7,7 @@ public class CreateCubes : MonoBehaviour {
 
 	public void CreateCube()
     {
-        GameObject cube = Instantiate(wpPrefab, transform.position, transform.rotation) as GameObject;
+        GameObject cube = Instantiate(wpPrefab, transform.position, transform.rotation);
         cube.transform.parent = transform.parent;
         // The new node becomes this node's first next waypoint, so next_wps needs at least one
         // slot.

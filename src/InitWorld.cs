@@ -14,7 +14,7 @@ public class InitWorld : MonoBehaviour {
         // scene's Start methods run.
         if(world)
         {
-            GameObject w = Instantiate(world);
+            Instantiate(world);
         }
     }
 

@@ -100,7 +100,7 @@ public class Torpeda : MonoBehaviour {
     public void Explode()
     {
         int r = Random.Range(0, possibleExplosions.Length);
-        GameObject explosion = Instantiate(possibleExplosions[r], transform.position, Quaternion.identity) as GameObject;
+        Instantiate(possibleExplosions[r], transform.position, Quaternion.identity);
 
         if (airParticles)
         {

@@ -246,7 +246,7 @@ namespace Adman
             }
             return new AdmanData(null, GetAsString(values, "urlToNavigateOnClick"),
                 GetAsString(values, "adText"), sound, banner, 
-                GetStatEvents(response.GetField("settings")), new AdmanSettingsData(GetAsBool(values, "allowSkip"), (double) GetAsInt(values, "skipTime")));
+                GetStatEvents(response.GetField("settings")), new AdmanSettingsData(GetAsBool(values, "allowSkip"), GetAsInt(values, "skipTime")));
         }
 
         public override void Request(AdmanId id, UserId userId, string preview)
