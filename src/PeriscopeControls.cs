@@ -22,7 +22,7 @@ public class PeriscopeControls : MonoBehaviour
     {
         inputY = CrossPlatformInputManager.GetAxis("Vertical2");
         // Full deflection moves 0.15 of the range per second; up input moves toward angleLimitUp.
-        rotatSlerp -= inputY * Time.deltaTime * 0.15f; ;
+        rotatSlerp -= inputY * Time.deltaTime * 0.15f;
         rotatSlerp = Mathf.Clamp(rotatSlerp, 0, 1);
         tr.rotation = Quaternion.Slerp(angleLimitUp.rotation, angleLimitDown.rotation, rotatSlerp);
     }

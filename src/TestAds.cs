@@ -51,7 +51,7 @@ public class TestAds : MonoBehaviour
 
     private void OnAdsLoad(bool ok)
     {
-        charText.text += ok ? "Загружены данные по Crosspromo и Youtube\n" : "Не загружены данные по Crosspromo и Youtube\n"; ;
+        charText.text += ok ? "Загружены данные по Crosspromo и Youtube\n" : "Не загружены данные по Crosspromo и Youtube\n";
         adsLoaded = true;
 
         loadingPanel.SetActive(false);
