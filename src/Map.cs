@@ -46,14 +46,14 @@ public class Map : MonoBehaviour
     public void AddNew(GameObject _worldGO, Sprite _sprite)
     {
 
-        ObjectOnTheMap var = new ObjectOnTheMap();
-        var.WorldGO = _worldGO;
-        var.WorldTr = _worldGO.transform;
-        var.MapGO = Instantiate(objOnMap);
-        var.MapGO.GetComponent<Image>().sprite = _sprite;
-        var.MapTr = var.MapGO.GetComponent<RectTransform>();
-        var.MapTr.SetParent(BackGround.transform);
-        objectsOnTheMap.Add(var);
+        ObjectOnTheMap newObject = new ObjectOnTheMap();
+        newObject.WorldGO = _worldGO;
+        newObject.WorldTr = _worldGO.transform;
+        newObject.MapGO = Instantiate(objOnMap);
+        newObject.MapGO.GetComponent<Image>().sprite = _sprite;
+        newObject.MapTr = newObject.MapGO.GetComponent<RectTransform>();
+        newObject.MapTr.SetParent(BackGround.transform);
+        objectsOnTheMap.Add(newObject);
     }
 
     //remove object from map
